@@ -152,10 +152,10 @@ public class LightCycleManager : MonoBehaviour
 
 	private void Pontuacao()
 	{
-		// The skin is shared, so the font size is saved here and restored after drawing.
+		// The skin is shared, so the font size and text colour are saved here and restored after drawing.
 		int fontSize = Utils.skinEspecial.label.fontSize;
 		Utils.skinEspecial.label.fontSize = 18;
-		Color cor = Utils.skinEspecial.label.onNormal.textColor;
+		Color cor = Utils.skinEspecial.label.normal.textColor;
 		Utils.skinEspecial.label.normal.textColor = Color.green;
 		
 		float auxHeight = Utils.H(20);
@@ -163,7 +163,7 @@ public class LightCycleManager : MonoBehaviour
 		GUI.Label(new Rect((Screen.width / 2) - 200, auxHeight, 400, 25), "Kills: " + kills + " Deaths: " + deaths, Utils.skinEspecial.label);
 		
 		Utils.skinEspecial.label.fontSize = fontSize;
-		Utils.skinEspecial.label.onNormal.textColor = cor;
+		Utils.skinEspecial.label.normal.textColor = cor;
 	}
 
 	/// <summary>

@@ -129,7 +129,7 @@ public class LightCycleManagerMultiplayer : MonoBehaviour
 		VerificandoPlayers();
 		int fontSize = Utils.skinEspecial.customStyles[0].fontSize;
 		Utils.skinEspecial.customStyles[0].fontSize = 18;
-		Color cor = Utils.skinEspecial.customStyles[0].onNormal.textColor;
+		Color cor = Utils.skinEspecial.customStyles[0].normal.textColor;
 		
 		float auxHeight = Utils.H(20);
 
@@ -163,7 +163,7 @@ public class LightCycleManagerMultiplayer : MonoBehaviour
 		
 
 		Utils.skinEspecial.customStyles[0].fontSize = fontSize;
-		Utils.skinEspecial.customStyles[0].onNormal.textColor = cor;
+		Utils.skinEspecial.customStyles[0].normal.textColor = cor;
 	}
 
 	/// <summary>

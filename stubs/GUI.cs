@@ -7,7 +7,7 @@ namespace UnityEngine
 	public class GUIStyle
 	{
 		public int fontSize;
-		public GUIStyleState normal = new GUIStyleState(), onNormal = new GUIStyleState();
+		public GUIStyleState normal = new GUIStyleState();
 	}
 
 	public class GUISkin : Object

@@ -41,6 +41,6 @@ public abstract class Ajuda
 		Cmd("click Start", "wait 1", "click Singleplayer", "wait 1");
 		for (int i = 0; i < estadio; i++) Cmd("click Stadium: " + i);
 		for (int i = 1; i < inimigos; i++) Cmd("click Enemies: " + i);
-		return Cmd("click START", "wait 3");
+		return Cmd("click START", "wait 1.1");
 	}
 }
