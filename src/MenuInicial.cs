@@ -446,14 +446,19 @@ public class MenuInicial : MonoBehaviour
 			MasterServer.UnregisterHost();
 			MasterServer.RegisterHost(gameTypeName, nomeSalaServidor, "Full");
 			
-			// Each client gets its index plus one as its player id; the host keeps id 0.
-			for(int i = 0; i < Network.connections.Length ; i++)
-			{
-				networkView.RPC("IniciandoJogo", Network.connections[i], NetworkViewEvents.estadioSelecionado, i + 1);
-			}
-			multiplayerID = 0;
-			IniciandoJogo(NetworkViewEvents.estadioSelecionado, 0);
+			IniciarPartidaServidor();
 		}
+	}
+	
+	void IniciarPartidaServidor()
+	{
+		// Each client gets its index plus one as its player id; the host keeps id 0.
+		for(int i = 0; i < Network.connections.Length ; i++)
+		{
+			networkView.RPC("IniciandoJogo", Network.connections[i], NetworkViewEvents.estadioSelecionado, i + 1);
+		}
+		multiplayerID = 0;
+		IniciandoJogo(NetworkViewEvents.estadioSelecionado, 0);
 	}
 	
 	void ServerOnlineClienteConectandoAoServer()
@@ -518,6 +523,11 @@ public class MenuInicial : MonoBehaviour
 	{
 		GUI.Label(new Rect(Screen.width/2 - Utils.W(150), Screen.height/2 - Utils.H(130),Utils.W(300),Utils.H(50)), "Waiting players...", Utils.skinEspecial.label);
 		GUI.Label(new Rect(Screen.width/2 - Utils.W(250), Screen.height/2 - Utils.H(60),Utils.W(500),Utils.H(50)), "Server IP: " + Network.player.ipAddress, Utils.skinEspecial.label);
+		
+		if(GUI.Button(new Rect(Screen.width/2 - Utils.W(100), Screen.height/2 + Utils.H(80),Utils.W(200),Utils.H(50)), "START", Utils.skinEspecial.button))
+		{
+			IniciarPartidaServidor();
+		}
 	}
 	
 	//Apenas Jogador Cliente Offline
@@ -652,10 +662,13 @@ public class MenuInicial : MonoBehaviour
 	
 	/// <summary>
 	/// Runs on every client and locally on the host; the one-second Invoke leaves the loading
-	/// screen visible before the scene loads.
+	/// screen visible before the scene loads. Network messages wait, as in LoadLevelPosterior, until
+	/// the match scene turns them back on.
 	/// </summary>
 	[RPC] void IniciandoJogo(int qualEstadio, int playerID)
 	{
+		Network.SetSendingEnabled (0, false);
+		Network.isMessageQueueRunning = false;
 		multiplayerID = playerID;
 		LightCycleManagerMultiplayer.stadiumSeleceted = qualEstadio;
 		posicaoMenuAtual = 900;

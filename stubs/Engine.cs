@@ -182,7 +182,6 @@ namespace UnityEngine
 					if (c.dono.destruido || !c.rotina.MoveNext()) corrotinas.Remove(c);
 			}
 			desenhando = new List<string>();
-			GUI.color = Color.white;
 			Todos("OnGUI");
 			Desenhos = desenhando;
 			foreach (Object o in aDestruir.ToList())
@@ -199,10 +198,15 @@ namespace UnityEngine
 			return objetos.Where(o => o.activeInHierarchy).SelectMany(o => o.comps.OfType<MonoBehaviour>()).Where(s => s.acordado && !s.destruido).ToList();
 		}
 
-		static void Todos(string mensagem)
+		internal static void Todos(string mensagem, params object[] args)
 		{
 			foreach (MonoBehaviour s in Scripts())
-				if (s.iniciado && !s.destruido && s.gameObject.activeInHierarchy) Chamar(s, mensagem);
+				if (s.iniciado && !s.destruido && s.gameObject.activeInHierarchy)
+				{
+					// Each script's OnGUI starts with the default GUI colour.
+					GUI.color = Color.white;
+					Chamar(s, mensagem, args);
+				}
 		}
 
 		static void Fisica()
@@ -227,9 +231,9 @@ namespace UnityEngine
 			foreach (GameObject o in objetos.Where(o => o.transform.pai is null).ToList()) Acordar(o);
 		}
 
-		static GameObject Raiz(GameObject o) { return o.transform.pai is null ? o : Raiz(o.transform.pai.gameObject); }
+		internal static GameObject Raiz(GameObject o) { return o.transform.pai is null ? o : Raiz(o.transform.pai.gameObject); }
 
-		static IEnumerable<GameObject> Arvore(GameObject go)
+		internal static IEnumerable<GameObject> Arvore(GameObject go)
 		{
 			return new[] { go }.Concat(go.transform.filhos.ToList().SelectMany(f => Arvore(f.gameObject)));
 		}
