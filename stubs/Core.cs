@@ -52,7 +52,6 @@ namespace UnityEngine
 			Engine.objetos.Add(this);
 		}
 
-		public bool activeSelf { get { return ativo; } }
 		public bool activeInHierarchy { get { return ativo && (transform.pai is null || transform.pai.gameObject.activeInHierarchy); } }
 		public void SetActive(bool valor)
 		{

@@ -16,7 +16,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1;
-		internal static double agora, real;
+		internal static double agora;
 		public static float deltaTime { get; internal set; }
 		public static float time { get { return (float)agora; } }
 	}
@@ -89,7 +89,6 @@ namespace UnityEngine
 
 		/// <summary>What the last OnGUI pass drew, one line an item.</summary>
 		public static List<string> Desenhos = new List<string>();
-		public static Action<string> Saida = Console.WriteLine;
 
 		public static void Cena(string nome, Action construir) { cenas[nome] = construir; }
 
@@ -99,7 +98,7 @@ namespace UnityEngine
 			foreach (GameObject o in objetos.ToList()) Remover(o);
 			prefabs.Clear(); aDestruir.Clear(); invocacoes.Clear(); corrotinas.Clear(); eixos.Clear(); teclas.Clear(); toques.Clear(); Desenhos.Clear();
 			cenaPendente = clique = texto = null; carregando = null; mouse = Vector3.zero;
-			Time.timeScale = 1; Time.agora = Time.real = 0;
+			Time.timeScale = 1; Time.agora = 0;
 			Screen.showCursor = true; Application.platform = RuntimePlatform.LinuxPlayer; Application.loadedLevelName = null;
 			Network.Disconnect();
 		}
@@ -150,7 +149,6 @@ namespace UnityEngine
 		{
 			Time.deltaTime = 0.02f * Time.timeScale;
 			Time.agora += Time.deltaTime;
-			Time.real += 0.02;
 			Network.Receber();
 			if (carregando != null)
 			{
@@ -328,6 +326,6 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Imprimir("exception in " + s.GetType().Name + "." + nome + ": " + e.InnerException); }
 		}
 
-		internal static void Imprimir(string linha) { Saida(linha); }
+		internal static void Imprimir(string linha) { Console.WriteLine(linha); }
 	}
 }

@@ -15,7 +15,7 @@ using System.Threading;
 namespace UnityEngine
 {
 	public enum RPCMode { All }
-	public enum ConnectionTesterStatus { Undetermined, PublicIPIsConnectable, PublicIPPortBlocked }
+	public enum ConnectionTesterStatus { PublicIPIsConnectable, PublicIPPortBlocked }
 	public struct NetworkMessageInfo { }
 
 	public struct NetworkPlayer

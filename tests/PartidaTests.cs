@@ -4,15 +4,15 @@ using Xunit;
 
 public class PartidaTests : Ajuda
 {
-	static float Dist(string a, string b) { return Vector3.Distance(Pos(a), Pos(b)); }
+	static float Dist(string a, string b) { return (Pos(a) - Pos(b)).magnitude; }
 
 	[Fact]
 	public void Single_player_match_shows_the_chosen_arena_riders_camera_and_score()
 	{
 		string t = Partida(1, 2) + Tela();
 		Assert.Contains("scene SinglePlayer", t);
-		Assert.True(Engine.Achar("Estadio1").activeSelf);
-		Assert.False(Engine.Achar("Estadio0").activeSelf);
+		Assert.True(Engine.Achar("Estadio1").activeInHierarchy);
+		Assert.False(Engine.Achar("Estadio0").activeInHierarchy);
 		Assert.True(Dist("Enemy(Clone)", "Estadio1/PosInimigo0") < 1.5f);
 		Assert.True(Dist("Enemy(Clone):2", "Estadio1/PosInimigo1") < 1.5f);
 		Assert.Null(Engine.Achar("Enemy(Clone):3"));
@@ -23,7 +23,7 @@ public class PartidaTests : Ajuda
 		Assert.InRange(Pos("Main Camera").z, Pos("Estadio1/PosJogador").z - 5, Pos("Player/Camera Pos").z - 1);
 		t = Cmd("axis Vertical 0", "click Restart", "wait 1.1");
 		Assert.Contains("scene SinglePlayer", t);
-		Assert.True(Engine.Achar("Estadio1").activeSelf);
+		Assert.True(Engine.Achar("Estadio1").activeInHierarchy);
 		Assert.NotNull(Engine.Achar("Enemy(Clone):2"));
 		Assert.Contains("scene Menu", Cmd("click Menu", "wait 1.1"));
 	}
@@ -75,11 +75,11 @@ public class PartidaTests : Ajuda
 	{
 		Partida(0, 1);
 		Cmd("key Space");
-		Assert.False(Engine.Achar("OculusRift").activeSelf);
+		Assert.False(Engine.Achar("OculusRift").activeInHierarchy);
 		Cmd("platform WindowsPlayer", "key Space");
-		Assert.True(Engine.Achar("OculusRift").activeSelf);
+		Assert.True(Engine.Achar("OculusRift").activeInHierarchy);
 		Cmd("key Space");
-		Assert.False(Engine.Achar("OculusRift").activeSelf);
+		Assert.False(Engine.Achar("OculusRift").activeInHierarchy);
 	}
 
 	[Fact]
@@ -131,12 +131,12 @@ public class PartidaTests : Ajuda
 		Cmd("load Estadios", "wait 1", "axis Vertical 1", "wait 0.5", "axis Vertical 0");
 		Assert.True(Pos("Player").z > 3);
 		Cmd("click Next");
-		Assert.Equal(new[] { false, true }, new[] { "Estadio0", "Estadio1" }.Select(e => Engine.Achar(e).activeSelf));
+		Assert.Equal(new[] { false, true }, new[] { "Estadio0", "Estadio1" }.Select(e => Engine.Achar(e).activeInHierarchy));
 		Assert.Equal(Vector3.zero, Pos("Player"));
 		Cmd("click Next");
-		Assert.True(Engine.Achar("Estadio0").activeSelf);
+		Assert.True(Engine.Achar("Estadio0").activeInHierarchy);
 		Cmd("click Previous");
-		Assert.Equal(new[] { false, true }, new[] { "Estadio0", "Estadio1" }.Select(e => Engine.Achar(e).activeSelf));
+		Assert.Equal(new[] { false, true }, new[] { "Estadio0", "Estadio1" }.Select(e => Engine.Achar(e).activeInHierarchy));
 	}
 
 	[Fact]
@@ -154,8 +154,8 @@ public class PartidaTests : Ajuda
 		Partida(0, 1);
 		Cmd("axis Horizontal 1", "axis Vertical 1", "wait 1");
 		Transform cam = Engine.Achar("Main Camera").transform, placa = Engine.Achar("Estadio0/Placa").transform;
-		Assert.True(Vector3.Distance(placa.forward, cam.rotation * Vector3.back) < 0.01f);
-		Assert.True(Vector3.Distance(placa.up, cam.up) < 0.01f);
+		Assert.True((placa.forward - cam.rotation * Vector3.back).magnitude < 0.01f);
+		Assert.True((placa.up - cam.up).magnitude < 0.01f);
 	}
 
 	class Sonda : MonoBehaviour
