@@ -52,11 +52,10 @@ namespace UnityEngine
 			public int id;
 			public volatile bool fechada;
 			public Conexao(TcpClient t) { tcp = t; leitura = new StreamReader(t.GetStream()); escrita = new StreamWriter(t.GetStream()) { AutoFlush = true }; }
-			public void Escrever(string linha) { lock (this) try { escrita.WriteLine(linha); } catch (Exception) { } }
+			public void Escrever(string linha) { try { escrita.WriteLine(linha); } catch (Exception) { } }
 			public void Fechar() { fechada = true; tcp.Close(); }
 		}
 
-		static readonly object trava = new object();
 		static TcpListener ouvinte;
 		static Conexao servidor;
 		static List<Conexao> clientes = new List<Conexao>();
@@ -71,9 +70,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				lock (trava)
-					return ouvinte != null ? clientes.Select(c => new NetworkPlayer { id = c.id }).ToArray()
-						: servidor != null && meuId > 0 ? new[] { new NetworkPlayer() } : new NetworkPlayer[0];
+				return ouvinte != null ? clientes.Select(c => new NetworkPlayer { id = c.id }).ToArray()
+					: servidor != null && meuId > 0 ? new[] { new NetworkPlayer() } : new NetworkPlayer[0];
 			}
 		}
 		public static NetworkPlayer player { get { return new NetworkPlayer { id = meuId }; } }
@@ -110,15 +108,12 @@ namespace UnityEngine
 		/// <summary>A new client, taken in the server's frame: its id and what is buffered.</summary>
 		static void Registrar(TcpListener l, Conexao c)
 		{
-			lock (trava)
-			{
-				if (l != ouvinte || clientes.Count >= maximo) { c.Fechar(); return; }
-				c.id = proximoId++;
-				clientes.Add(c);
-				c.Escrever("id\t" + c.id);
-				foreach (var b in buffer) c.Escrever(b.Value);
-				MasterServer.Atualizar();
-			}
+			if (l != ouvinte || clientes.Count >= maximo) { c.Fechar(); return; }
+			c.id = proximoId++;
+			clientes.Add(c);
+			c.Escrever("id\t" + c.id);
+			foreach (var b in buffer) c.Escrever(b.Value);
+			MasterServer.Atualizar();
 			new Thread(() => Ler(c)) { IsBackground = true }.Start();
 		}
 
@@ -156,19 +151,16 @@ namespace UnityEngine
 		/// <summary>Closes what is open; the other side learns of it when its connection drops.</summary>
 		public static void Disconnect()
 		{
-			lock (trava)
+			if (ouvinte != null)
 			{
-				if (ouvinte != null)
-				{
-					MasterServer.UnregisterHost();
-					ouvinte.Stop();
-					ouvinte = null;
-					foreach (Conexao c in clientes) c.Fechar();
-					clientes.Clear();
-					buffer.Clear();
-				}
-				if (servidor != null) { servidor.Fechar(); servidor = null; }
+				MasterServer.UnregisterHost();
+				ouvinte.Stop();
+				ouvinte = null;
+				foreach (Conexao c in clientes) c.Fechar();
+				clientes.Clear();
+				buffer.Clear();
 			}
+			if (servidor != null) { servidor.Fechar(); servidor = null; }
 			meuId = 0;
 			Action a;
 			while (fila.TryDequeue(out a)) { }
@@ -191,7 +183,8 @@ namespace UnityEngine
 		static void Caiu(Conexao c)
 		{
 			if (c == servidor) { servidor = null; meuId = 0; Engine.Todos("OnDisconnectedFromServer"); return; }
-			lock (trava) { if (!clientes.Remove(c)) return; MasterServer.Atualizar(); }
+			if (!clientes.Remove(c)) return;
+			MasterServer.Atualizar();
 			Engine.Todos("OnPlayerDisconnected", new NetworkPlayer { id = c.id });
 		}
 
@@ -201,11 +194,10 @@ namespace UnityEngine
 			string[] p = linha.Split('\t');
 			if (p[0] == "id") { meuId = int.Parse(p[1]); Engine.Todos("OnConnectedToServer"); return; }
 			if (ouvinte != null)
-				lock (trava)
-				{
-					if (p[0] == "inst") buffer.Add(new KeyValuePair<int, string>(de.id, linha));
-					foreach (Conexao c in clientes) if (c != de && (p[0] != "rpc" || p[1] == "all" || p[1] == c.id.ToString())) c.Escrever(linha);
-				}
+			{
+				if (p[0] == "inst") buffer.Add(new KeyValuePair<int, string>(de.id, linha));
+				foreach (Conexao c in clientes) if (c != de && (p[0] != "rpc" || p[1] == "all" || p[1] == c.id.ToString())) c.Escrever(linha);
+			}
 			NetworkView v;
 			switch (p[0])
 			{
@@ -244,11 +236,8 @@ namespace UnityEngine
 		static void Enviar(int grupo, string linha, string alvo = "all")
 		{
 			if (semEnvio.Contains(grupo)) return;
-			lock (trava)
-			{
-				if (ouvinte != null) { foreach (Conexao c in clientes) if (alvo == "all" || alvo == c.id.ToString()) c.Escrever(linha); }
-				else if (servidor != null) servidor.Escrever(linha);
-			}
+			if (ouvinte != null) { foreach (Conexao c in clientes) if (alvo == "all" || alvo == c.id.ToString()) c.Escrever(linha); }
+			else if (servidor != null) servidor.Escrever(linha);
 		}
 
 		internal static void Rpc(NetworkView v, string alvo, string nome, object[] args)
@@ -262,7 +251,7 @@ namespace UnityEngine
 		{
 			string inst = meuId + "." + ++instancias;
 			string linha = string.Join("\t", "inst", meuId, inst, group, Engine.ObjetoDe(prefab).name, Pose(position, rotation));
-			if (ouvinte != null) lock (trava) buffer.Add(new KeyValuePair<int, string>(meuId, linha));
+			if (ouvinte != null) buffer.Add(new KeyValuePair<int, string>(meuId, linha));
 			Enviar(group, linha);
 			return Criar(prefab, meuId, inst, group, position, rotation);
 		}
@@ -293,7 +282,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static void RemoveRPCs(NetworkPlayer player) { lock (trava) buffer.RemoveAll(b => b.Key == player.id); }
+		public static void RemoveRPCs(NetworkPlayer player) { buffer.RemoveAll(b => b.Key == player.id); }
 
 		public static void DestroyPlayerObjects(NetworkPlayer player)
 		{
