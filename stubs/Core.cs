@@ -85,7 +85,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -161,7 +161,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public float mass = 1;
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+		public Quaternion rotation { get { return transform.rotation; } }
 		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Force ? force / mass * Time.deltaTime : force; }
