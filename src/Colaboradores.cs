@@ -76,6 +76,7 @@ public class Colaboradores : MonoBehaviour {
 						this.CancelInvoke("PassandoLevel");
 						iTween.Stop(this.gameObject);
 						for(int i = 0;i<telas.Length;i++){
+							iTween.Stop(telas[i].objeto);
 							iTween.FadeTo(telas[i].objeto,iTween.Hash("a",0,"time",tempoFade));
 						}
 						this.Invoke("PassandoLevel",tempoFade);
@@ -89,6 +90,7 @@ public class Colaboradores : MonoBehaviour {
 						this.CancelInvoke("PassandoLevel");
 						iTween.Stop(this.gameObject);
 						for(int i = 0;i<telas.Length;i++){
+							iTween.Stop(telas[i].objeto);
 							iTween.FadeTo(telas[i].objeto,iTween.Hash("a",0,"time",tempoFade));
 						}
 						this.Invoke("PassandoLevel",tempoFade);

@@ -356,8 +356,13 @@ public class MenuInicial : MonoBehaviour
 					nomeSalaServidor = "Default";
 				}
 				
-				// NAT is used only when the machine has no public address.
-				Network.InitializeServer (numeroPlayersNoServer, portaASerUtilizada, !Network.HavePublicAddress());
+				// NAT is used only when the machine has no public address. A failed start, such as a
+				// port in use, goes back to this screen.
+				if(Network.InitializeServer (numeroPlayersNoServer, portaASerUtilizada, !Network.HavePublicAddress()) != NetworkConnectionError.NoError)
+				{
+					posicaoMenuAtual = 710;
+					podeCriar = true;
+				}
 			}
 		}
 		// Criar sala para jogadores online = client (Fazer partida pesquisa na internet para jogar)
@@ -391,8 +396,8 @@ public class MenuInicial : MonoBehaviour
 			{
 				// Local servers skip NAT and master server registration; OnServerInitialized only
 				// registers when multiplayerOnline is set.
-				Network.InitializeServer (numeroPlayersNoServer, portaASerUtilizada);
-				posicaoMenuAtual = 750;
+				if(Network.InitializeServer (numeroPlayersNoServer, portaASerUtilizada) == NetworkConnectionError.NoError)
+					posicaoMenuAtual = 750;
 			}
 		}
 		// Criar sala para jogadores offline = client (Fazer IP local para jogar)
@@ -419,11 +424,13 @@ public class MenuInicial : MonoBehaviour
 		
 		if(testandoConexao)
 		{
-			// While the connection test reports the public port blocked, move up 100 ports and
-			// re-create and re-register the server, then test again; any other status, including
-			// an unfinished test, moves on to the waiting room.
+			// The test is polled each pass until it ends. While it reports the public port blocked,
+			// move up 100 ports and re-create and re-register the server, then test again; any
+			// other result moves on to the waiting room.
+			testeConexao = Network.TestConnection();
 			switch( testeConexao )
 			{
+			case ConnectionTesterStatus.Undetermined: break;
 				// Tentar abrir um server quando a porta ta fechada
 			case ConnectionTesterStatus.PublicIPPortBlocked: portaASerUtilizada += 100; Network.Disconnect();Network.InitializeServer ( numeroPlayersNoServer, portaASerUtilizada, !Network.HavePublicAddress () );MasterServer.RegisterHost(gameTypeName, nomeSalaServidor, string.Empty);testeConexao = Network.TestConnection();break;
 				// Caso ja de certo apenas prosseguir
@@ -452,6 +459,8 @@ public class MenuInicial : MonoBehaviour
 	
 	void IniciarPartidaServidor()
 	{
+		// The stadium shown on the server screen, which may have been picked on another screen.
+		NetworkViewEvents.estadioSelecionado = lCnStadiunsCurrent;
 		// Each client gets its index plus one as its player id; the host keeps id 0.
 		for(int i = 0; i < Network.connections.Length ; i++)
 		{
@@ -477,7 +486,7 @@ public class MenuInicial : MonoBehaviour
 				int fs = Utils.skinEspecial.label.fontSize;
 				// The skin is shared, so the label font size is restored after each row.
 				Utils.skinEspecial.label.fontSize = 20;
-				GUI.Label (new Rect(Utils.W(8), Utils.H(10 + (i*10)) , Utils.W(120), Utils.H(35)), data[i].gameName, Utils.skinEspecial.label);
+				GUI.Label (new Rect(Utils.W(8), Utils.H(10 + (i*40)) , Utils.W(120), Utils.H(35)), data[i].gameName, Utils.skinEspecial.label);
 				
 				// A room is full when it reached the player limit or the host marked it "Full" on
 				// starting.
@@ -486,7 +495,7 @@ public class MenuInicial : MonoBehaviour
 					Color temCorDenovo = Utils.skinEspecial.label.normal.textColor;
 					Utils.skinEspecial.label.normal.textColor = Color.red;
 										
-					GUI.Label (new Rect(Utils.W(160), Utils.H(8 + (i*10)), Utils.W(75), Utils.H(35)), "Full", Utils.skinEspecial.label);
+					GUI.Label (new Rect(Utils.W(160), Utils.H(8 + (i*40)), Utils.W(75), Utils.H(35)), "Full", Utils.skinEspecial.label);
 					
 					Utils.skinEspecial.label.normal.textColor = temCorDenovo;
 					
@@ -495,13 +504,15 @@ public class MenuInicial : MonoBehaviour
 				{
 					int temTamanhoDenovo = GUI.skin.button.fontSize;
 					GUI.skin.button.fontSize = 15;
-					if(GUI.Button (new Rect(Utils.W(130), Utils.H(10 + (i*10)), Utils.W(100), Utils.H(35)), "Join!", Utils.skinEspecial.button))
+					if(GUI.Button (new Rect(Utils.W(130), Utils.H(10 + (i*40)), Utils.W(100), Utils.H(35)), "Join!", Utils.skinEspecial.button))
 					{
 						SoundManager.Botao();
 						Network.Connect (data[i]);
 						MasterServer.ClearHostList ();
 						// The host list was just cleared, so the loop stops instead of indexing
-						// the stale array.
+						// the stale array, once the font sizes are restored.
+						GUI.skin.button.fontSize = temTamanhoDenovo;
+						Utils.skinEspecial.label.fontSize = fs;
 						break;
 					}
 					GUI.skin.button.fontSize = temTamanhoDenovo;

@@ -2,8 +2,9 @@ using UnityEngine;
 
 public class TrailHitMultiplayer : MonoBehaviour {
     void OnParticleCollision(GameObject other) {
-        // Hits from a trail with the same tag are ignored, and only bikes can be scored.
-        if (other.tag != gameObject.tag && other.GetComponent<BikePlayerMultiplayer>() != null) {
+        // Hits from a trail with the same tag are ignored, and only bikes can be scored. Every
+        // peer sees the crash, so only the peer that owns the bike scores it.
+        if (other.tag != gameObject.tag && other.GetComponent<BikePlayerMultiplayer>() != null && other.GetComponent<NetworkView>().isMine) {
             if (!other.GetComponent<BikePlayerMultiplayer>().acabeiDeMorrer) {
                 int auxQuemMatou = 0, auxQuemMorreu = 0;
 

@@ -15,7 +15,8 @@ using System.Threading;
 namespace UnityEngine
 {
 	public enum RPCMode { All }
-	public enum ConnectionTesterStatus { PublicIPIsConnectable, PublicIPPortBlocked }
+	public enum ConnectionTesterStatus { Undetermined, PublicIPIsConnectable, PublicIPPortBlocked }
+	public enum NetworkConnectionError { NoError, CreateSocketOrThreadFailure }
 	public struct NetworkMessageInfo { }
 
 	public struct NetworkPlayer
@@ -37,6 +38,7 @@ namespace UnityEngine
 		internal string id, pose;
 		internal int dono, grupo;
 		internal string Id { get { return id ?? gameObject.name; } }
+		public bool isMine { get { return dono == Network.meuId; } }
 
 		public void RPC(string name, RPCMode mode, params object[] args) { Network.Rpc(this, "all", name, args); }
 		public void RPC(string name, NetworkPlayer target, params object[] args) { Network.Rpc(this, target.id.ToString(), name, args); }
@@ -79,17 +81,18 @@ namespace UnityEngine
 		public static void SetLevelPrefix(int prefix) { prefixo = prefix; }
 		public static void SetSendingEnabled(int group, bool enabled) { if (enabled) semEnvio.Remove(group); else semEnvio.Add(group); }
 
-		public static void InitializeServer(int connections, int listenPort, bool useNat) { InitializeServer(connections, listenPort); }
-		public static void InitializeServer(int connections, int listenPort)
+		public static NetworkConnectionError InitializeServer(int connections, int listenPort, bool useNat) { return InitializeServer(connections, listenPort); }
+		public static NetworkConnectionError InitializeServer(int connections, int listenPort)
 		{
 			Disconnect();
 			porta = listenPort;
 			TcpListener l = new TcpListener(IPAddress.Loopback, listenPort);
 			try { l.Start(); }
-			catch (SocketException e) { Engine.Imprimir("network: " + e.Message); return; }
+			catch (SocketException e) { Engine.Imprimir("network: " + e.Message); return NetworkConnectionError.CreateSocketOrThreadFailure; }
 			ouvinte = l; maximo = connections; meuId = 0; proximoId = 1;
 			new Thread(() => Aceitar(l)) { IsBackground = true }.Start();
 			fila.Enqueue(() => Engine.Todos("OnServerInitialized"));
+			return NetworkConnectionError.NoError;
 		}
 
 		static void Aceitar(TcpListener l)

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -68,7 +69,10 @@ public class RedeTests : IDisposable
 	{
 		servidor = Novo();
 		cliente = Novo();
-		string s = Cmd(servidor, "click Multiplayer Local", "wait 1", "click Server", "click Stadium: 0", "click Create");
+		// The stadium is picked on the single-player screen; the server screen shows and keeps it.
+		Cmd(servidor, "click Singleplayer", "wait 1", "click Stadium: 0", "click Back", "wait 1");
+		Assert.Contains("\"Stadium: 1\"", Cmd(servidor, "click Multiplayer Local", "wait 1", "click Server"));
+		string s = Cmd(servidor, "click Create");
 		Assert.Contains("\"Waiting players...\"", s);
 		Assert.Contains("\"Server IP: 127.0.0.1\"", s);
 		Assert.Contains("\"Connecting...\"", Cmd(cliente, "click Multiplayer Local", "wait 1", "click Client", "type 127.0.0.1", "click Connect!"));
@@ -96,9 +100,12 @@ public class RedeTests : IDisposable
 		string s = Ate(servidor, "Waiting Players...");
 		Assert.Contains("\"Server Name: Default\"", s);
 		Assert.Contains("\"Players Connected: 0\"", s);
+		string sala = Directory.GetFiles(pasta).Single();
+		File.WriteAllLines(sala.Replace("-25000", "-25100"), new[] { "Outra", "Full", "127.0.0.1", "25100", "2" });
 		s = Cmd(cliente, "click Multiplayer Online", "wait 1", "click Client", "wait 0.1");
-		Assert.Contains("\"Rooms Found: 1\"", s);
-		Assert.Contains("label \"Default\"", s);
+		Assert.Contains("\"Rooms Found: 2\"", s);
+		int[] linhas = new[] { "Default", "Outra" }.Select(n => int.Parse(Regex.Match(s, "label \"" + n + "\" \\(8, (\\d+),").Groups[1].Value)).ToArray();
+		Assert.Equal(40, Math.Abs(linhas[0] - linhas[1]));
 		Ate(cliente, "Waiting Server Action...", "click Join!");
 		Ate(servidor, "Players Connected: 1");
 		Ate(servidor, "scene Multiplayer", "click START", "wait 2");
@@ -121,6 +128,21 @@ public class RedeTests : IDisposable
 		Assert.Contains("Multiplayer2(Clone) at (-10.00, 0.00, -20.00)", s);
 		Assert.Contains("\"Player 2 - Kills: 0 Deaths: 1\"", s);
 		Ate(servidor, "\"Player 1 - Kills: 1 Deaths: 0\"");
+		// The server sees the same crash; only the victim's owner scores it.
+		Assert.Contains("\"Player 1 - Kills: 1 Deaths: 0\"", Cmd(servidor, "hit Multiplayer1(Clone)/Rastro Multiplayer2(Clone)"));
+	}
+
+	[Fact]
+	public void Create_on_a_port_in_use_returns_to_the_create_screen()
+	{
+		Process servidor = Novo(), outro = Novo();
+		Ate(servidor, "Waiting Players...", "click Multiplayer Online", "wait 1", "click Server", "click Create");
+		string s = Cmd(outro, "click Multiplayer Online", "wait 1", "click Server", "click Create", "wait 0.1");
+		Assert.Contains("button \"Create\"", s);
+		Assert.DoesNotContain("Creating Server...", s);
+		s = Cmd(outro, "click Back", "wait 1", "click Multiplayer Local", "wait 1", "click Server", "click Create", "wait 0.1");
+		Assert.Contains("button \"Create\"", s);
+		Assert.DoesNotContain("Waiting players...", s);
 	}
 
 	[Fact]
