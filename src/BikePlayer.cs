@@ -76,7 +76,7 @@ public class BikePlayer : MonoBehaviour
 	void OnParticleCollision(GameObject other)
 	{
 		LightCycleManager.Instance.Pontuacao(0, 1);
-		Transform inicio = LightCycleManager.Instance.estadios[LightCycleManager.stadiumSeleceted].posJogador;
+		Transform inicio = LightCycleManager.Instance.estadios[LightCycleManager.stadiumSelected].posJogador;
 		transform.position = inicio.position;
 		transform.rotation = inicio.rotation;
 	}

@@ -114,23 +114,23 @@ public class BikePlayerMultiplayer : MonoBehaviour
 	{
 		if(gameObject.tag.Contains("1"))
 		{
-			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posMultiplayers[0].position;
-			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posMultiplayers[0].rotation;
+			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posMultiplayers[0].position;
+			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posMultiplayers[0].rotation;
 		}
 		else if(gameObject.tag.Contains("2"))
 		{
-			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posMultiplayers[1].position;
-			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posMultiplayers[1].rotation;
+			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posMultiplayers[1].position;
+			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posMultiplayers[1].rotation;
 		}
 		else if(gameObject.tag.Contains("3"))
 		{
-			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posMultiplayers[2].position;
-			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posMultiplayers[2].rotation;
+			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posMultiplayers[2].position;
+			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posMultiplayers[2].rotation;
 		}
 		else if(gameObject.tag.Contains("4"))
 		{
-			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posMultiplayers[3].position;
-			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posMultiplayers[3].rotation;
+			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posMultiplayers[3].position;
+			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posMultiplayers[3].rotation;
 		}
 	}
     
@@ -153,32 +153,32 @@ public class BikePlayerMultiplayer : MonoBehaviour
 	{
 		if(MenuInicial.multiplayerID == 0 && gameObject.tag.Contains("1"))
 		{
-			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posInimigos[0].transform.position;
-			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posInimigos[0].transform.rotation;
+			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posInimigos[0].transform.position;
+			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posInimigos[0].transform.rotation;
 			Camera.main.transform.position = posCamera.transform.position;
 			Camera.main.transform.rotation = posCamera.transform.rotation;
 			Camera.main.GetComponent<CameraFollowMultiplayer>().CriouPersonagem(gameObject);
 		}
 		else if(MenuInicial.multiplayerID == 1 && gameObject.tag.Contains("2"))
 		{
-			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posInimigos[1].transform.position;
-			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posInimigos[1].transform.rotation;
+			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posInimigos[1].transform.position;
+			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posInimigos[1].transform.rotation;
 			Camera.main.transform.position = posCamera.transform.position;
 			Camera.main.transform.rotation = posCamera.transform.rotation;
 			Camera.main.GetComponent<CameraFollowMultiplayer>().CriouPersonagem(gameObject);
 		}
 		else if(MenuInicial.multiplayerID == 2 && gameObject.tag.Contains("3"))
 		{
-			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posInimigos[2].transform.position;
-			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posInimigos[2].transform.rotation;
+			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posInimigos[2].transform.position;
+			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posInimigos[2].transform.rotation;
 			Camera.main.transform.position = posCamera.transform.position;
 			Camera.main.transform.rotation = posCamera.transform.rotation;
 			Camera.main.GetComponent<CameraFollowMultiplayer>().CriouPersonagem(gameObject);
 		}
 		else if(MenuInicial.multiplayerID == 3 && gameObject.tag.Contains("4"))
 		{
-			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posInimigos[3].transform.position;
-			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSeleceted].posInimigos[3].transform.rotation;
+			transform.position = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posInimigos[3].transform.position;
+			transform.rotation = LightCycleManagerMultiplayer.Instance.estadios[LightCycleManagerMultiplayer.stadiumSelected].posInimigos[3].transform.rotation;
 			Camera.main.transform.position = posCamera.transform.position;
 			Camera.main.transform.rotation = posCamera.transform.rotation;
 			Camera.main.GetComponent<CameraFollowMultiplayer>().CriouPersonagem(gameObject);

@@ -93,13 +93,13 @@ public class BikePlayerSplitScreen : MonoBehaviour
 	{
 		if(gameObject.tag.Contains("1"))
 		{
-			transform.position = LightCycleManagerSplitscreen.Instance.estadios[LightCycleManagerSplitscreen.stadiumSeleceted].posMultiplayers[0].position;
-			transform.rotation = LightCycleManagerSplitscreen.Instance.estadios[LightCycleManagerSplitscreen.stadiumSeleceted].posMultiplayers[0].rotation;
+			transform.position = LightCycleManagerSplitscreen.Instance.estadios[LightCycleManagerSplitscreen.stadiumSelected].posMultiplayers[0].position;
+			transform.rotation = LightCycleManagerSplitscreen.Instance.estadios[LightCycleManagerSplitscreen.stadiumSelected].posMultiplayers[0].rotation;
 		}
 		else
 		{
-			transform.position = LightCycleManagerSplitscreen.Instance.estadios[LightCycleManagerSplitscreen.stadiumSeleceted].posMultiplayers[1].position;
-			transform.rotation = LightCycleManagerSplitscreen.Instance.estadios[LightCycleManagerSplitscreen.stadiumSeleceted].posMultiplayers[1].rotation;
+			transform.position = LightCycleManagerSplitscreen.Instance.estadios[LightCycleManagerSplitscreen.stadiumSelected].posMultiplayers[1].position;
+			transform.rotation = LightCycleManagerSplitscreen.Instance.estadios[LightCycleManagerSplitscreen.stadiumSelected].posMultiplayers[1].rotation;
 		}
 	}
 }

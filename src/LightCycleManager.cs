@@ -9,7 +9,7 @@ public class LightCycleManager : MonoBehaviour
 	/// <summary>
 	/// Static, so the values survive scene loads; they must be set before this scene's Start.
 	/// </summary>
-	public static int stadiumSeleceted;
+	public static int stadiumSelected;
 	public static int numberOfEnemies;
 	[HideInInspector] public List<EnemyAI> inimigos;
 
@@ -48,7 +48,7 @@ public class LightCycleManager : MonoBehaviour
 
 		for(int i = 0; i < estadios.Length; i++)
 		{
-			if(i == stadiumSeleceted)
+			if(i == stadiumSelected)
 			{
 				estadios[i].gameObject.SetActive(true);
 			}
@@ -62,11 +62,11 @@ public class LightCycleManager : MonoBehaviour
 		// throws.
 		for(int i = 0; i < numberOfEnemies; i++)
 		{
-			inimigos.Add(Instantiate(enemyPrefab, estadios[stadiumSeleceted].posInimigos[i].transform.position, estadios[stadiumSeleceted].posInimigos[i].transform.rotation) as EnemyAI);
+			inimigos.Add(Instantiate(enemyPrefab, estadios[stadiumSelected].posInimigos[i].transform.position, estadios[stadiumSelected].posInimigos[i].transform.rotation) as EnemyAI);
 		}
 
-		BikePlayer.Instance.transform.position = estadios[stadiumSeleceted].posJogador.transform.position;
-		BikePlayer.Instance.transform.rotation = estadios[stadiumSeleceted].posJogador.transform.rotation;
+		BikePlayer.Instance.transform.position = estadios[stadiumSelected].posJogador.transform.position;
+		BikePlayer.Instance.transform.rotation = estadios[stadiumSelected].posJogador.transform.rotation;
 		// Snaps the camera to its follow point so the iTween follow starts at the offset.
 		Camera.main.transform.position = BikePlayer.Instance.GetComponent<CameraFollow>().posCamera.transform.position;
 		Camera.main.transform.rotation = BikePlayer.Instance.GetComponent<CameraFollow>().posCamera.transform.rotation;

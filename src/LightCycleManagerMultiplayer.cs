@@ -22,7 +22,7 @@ public class LightCycleManagerMultiplayer : MonoBehaviour
 	public BikePlayerMultiplayer playerPrefab2;
 	public BikePlayerMultiplayer playerPrefab3;
 	public BikePlayerMultiplayer playerPrefab4;
-	public static int stadiumSeleceted;
+	public static int stadiumSelected;
 	public EachPlayerScore[] players;
 
 	private Vector3 mousePositionLast;
@@ -54,7 +54,7 @@ public class LightCycleManagerMultiplayer : MonoBehaviour
 
 		for(int i = 0; i < estadios.Length; i++)
 		{
-			if(i == stadiumSeleceted)
+			if(i == stadiumSelected)
 			{
 				estadios[i].gameObject.SetActive(true);
 			}
@@ -72,10 +72,10 @@ public class LightCycleManagerMultiplayer : MonoBehaviour
 		// to 3 spawns nothing.
 		switch(MenuInicial.multiplayerID)
 		{
-		case 0: Network.Instantiate(playerPrefab1, estadios[stadiumSeleceted].posInimigos[0].position,  estadios[stadiumSeleceted].posInimigos[0].rotation, 0);break;
-		case 1: Network.Instantiate(playerPrefab2, estadios[stadiumSeleceted].posInimigos[1].position,  estadios[stadiumSeleceted].posInimigos[1].rotation, 0);break;
-		case 2: Network.Instantiate(playerPrefab3, estadios[stadiumSeleceted].posInimigos[2].position,  estadios[stadiumSeleceted].posInimigos[2].rotation, 0);break;
-		case 3: Network.Instantiate(playerPrefab4, estadios[stadiumSeleceted].posInimigos[3].position,  estadios[stadiumSeleceted].posInimigos[3].rotation, 0);break;
+		case 0: Network.Instantiate(playerPrefab1, estadios[stadiumSelected].posInimigos[0].position,  estadios[stadiumSelected].posInimigos[0].rotation, 0);break;
+		case 1: Network.Instantiate(playerPrefab2, estadios[stadiumSelected].posInimigos[1].position,  estadios[stadiumSelected].posInimigos[1].rotation, 0);break;
+		case 2: Network.Instantiate(playerPrefab3, estadios[stadiumSelected].posInimigos[2].position,  estadios[stadiumSelected].posInimigos[2].rotation, 0);break;
+		case 3: Network.Instantiate(playerPrefab4, estadios[stadiumSelected].posInimigos[3].position,  estadios[stadiumSelected].posInimigos[3].rotation, 0);break;
 		}
 	}
 

@@ -13,7 +13,7 @@ public class LightCycleManagerSplitscreen : MonoBehaviour {
 	/// Read once in Start, so it must be set before this scene loads. Any value outside the
 	/// estadios range leaves every arena disabled.
 	/// </summary>
-	public static int stadiumSeleceted;
+	public static int stadiumSelected;
 	public static int numberOfEnemies;
 
 	private Vector3 mousePositionLast;
@@ -55,7 +55,7 @@ public class LightCycleManagerSplitscreen : MonoBehaviour {
 		Time.timeScale = 1;
         acabouJogo = false;
         for(int i = 0; i < estadios.Length; i++) {
-            if(i == stadiumSeleceted) {
+            if(i == stadiumSelected) {
                 estadios[i].gameObject.SetActive(true);
             }
             else {

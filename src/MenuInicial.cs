@@ -299,7 +299,7 @@ public class MenuInicial : MonoBehaviour
 		{
 			SoundManager.Botao();
 			LightCycleManager.numberOfEnemies = lCnEnemiesCurrent;
-			LightCycleManager.stadiumSeleceted = lCnStadiunsCurrent;
+			LightCycleManager.stadiumSelected = lCnStadiunsCurrent;
 			LoadingScreen.CarregarCenaDiferente(cenaSinglePlayer);
 		}
 	}
@@ -565,7 +565,7 @@ public class MenuInicial : MonoBehaviour
 		if(GUI.Button(new Rect(Screen.width/2 - Utils.W(100), Screen.height/2 - Utils.H(60),Utils.W(200),Utils.H(50)), "START", Utils.skinEspecial.button) && podeCriar)
 		{
 			podeCriar = false;
-			LightCycleManagerSplitscreen.stadiumSeleceted = lCnStadiunsCurrent;
+			LightCycleManagerSplitscreen.stadiumSelected = lCnStadiunsCurrent;
 			SoundManager.Botao();
 			LoadingScreen.CarregarCenaDiferente(cenaSplitScreen);
 		}
@@ -681,7 +681,7 @@ public class MenuInicial : MonoBehaviour
 		Network.SetSendingEnabled (0, false);
 		Network.isMessageQueueRunning = false;
 		multiplayerID = playerID;
-		LightCycleManagerMultiplayer.stadiumSeleceted = qualEstadio;
+		LightCycleManagerMultiplayer.stadiumSelected = qualEstadio;
 		posicaoMenuAtual = 900;
 		jaComecouJogo = true;
 		Invoke("CarregarFinal", 1);
@@ -701,7 +701,7 @@ public class MenuInicial : MonoBehaviour
 		Network.SetSendingEnabled (0, false);
 		Network.isMessageQueueRunning = false;
 		multiplayerID = playerID;
-		LightCycleManagerMultiplayer.stadiumSeleceted = qualEstadio;
+		LightCycleManagerMultiplayer.stadiumSelected = qualEstadio;
 		posicaoMenuAtual = 900;
 		jaComecouJogo = true;
 		Network.SetLevelPrefix (levelPrefix);
