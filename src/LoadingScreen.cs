@@ -163,7 +163,6 @@ public class LoadingScreen : MonoBehaviour
 	
 	IEnumerator CarregarCenaDiferenteMobileNumerator () {
 		mostrarBarraLoading = true;
-		async = new AsyncOperation();
 		async = Application.LoadLevelAsync(sceneToLoad);
 		yield return async;
 		PlayerPrefs.Save();
@@ -172,8 +171,7 @@ public class LoadingScreen : MonoBehaviour
 	}
 	
 	public static void CarregarCenaDiferente (string novaCena) {
-		LoadingScreen tempSceneLoading = Instance;
-		if(tempSceneLoading != null){
+		if(Instance != null){
 			if(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android){
 				Instance.sceneToLoadMobile = novaCena;
 				// On mobile the empty scene loads first; its LoadingScreenMobileDone then starts
@@ -193,8 +191,7 @@ public class LoadingScreen : MonoBehaviour
 	public static void CarregouCenaAtual () {
 		// Restores normal time, as the fade ignores time scale and a scene may have paused it.
 		Time.timeScale = 1;
-		LoadingScreen tempSceneLoading = Instance;
-		if(tempSceneLoading != null){
+		if(Instance != null){
 			Instance.CarregouCenaAtualB();
 		}else{
 			cenaPronta = true;
