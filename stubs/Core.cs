@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public class HideInInspector : Attribute { }
 	public class RPC : Attribute { }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 	public enum ForceMode { Force, VelocityChange }
 
 	public class Object

@@ -8,9 +8,9 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-	public enum KeyCode { None, Space }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum RuntimePlatform { WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum KeyCode { Space }
+	public enum TouchPhase { Began }
 	public struct Touch { public TouchPhase phase; public Vector2 position; }
 
 	public static class Time
